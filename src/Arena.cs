@@ -1,6 +1,3 @@
-using Firebase.Analytics;
-using Firebase.RemoteConfig;
-using Soomla;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -50,6 +50,8 @@ public class PlayerSlot : MonoBehaviour
 		ShowLevel();
 
 		PlayerData.Get.PlayerUpdated += PlayerUpdated;
+		PlayerData.Get.MedalsUpdated += MedalsUpdated;
+		PlayerData.Get.GemsUpdated += GemsUpdated;
 	}
 
 	private void OnDisable()

@@ -1,8 +1,6 @@
 using System;
 using UnityEngine;
-using UnityEngine.Purchasing;
 using UnityEngine.UI;
-using PlayFab;
 using System.Collections.Generic;
 
 public class UIResultAd : MonoBehaviour
@@ -31,14 +29,14 @@ public class UIResultAd : MonoBehaviour
 
     public void WatchChestVideo()
     {
-        AdsManager.Get.RewardedVideoCompleted += new AdsManager.EventHandler(OnComplete);
+        AdsManager.Get.RewardedVideoCompleted += new AdsManager.EventHandler(OnChestVideoComplete);
         AdsManager.Get.RewardedVideoHidden += new AdsManager.EventHandler(OnAdHidden);
         MenuManager.Get.ShowVideoAd("GemsDeath");
     }
 
     public void WatchDoubleMedalsVideo()
     {
-        AdsManager.Get.RewardedVideoCompleted += OnComplete;
+        AdsManager.Get.RewardedVideoCompleted += OnDoubleMedalsVideoComplete;
         AdsManager.Get.RewardedVideoHidden += OnAdHidden;
         MenuManager.Get.ShowVideoAd("DoubleMedals");
     }
@@ -59,6 +57,8 @@ public class UIResultAd : MonoBehaviour
     {
         AdsManager.Get.RewardedVideoHidden -= new AdsManager.EventHandler(OnAdHidden);
         AdsManager.Get.RewardedVideoCompleted -= new AdsManager.EventHandler(OnComplete);
+        AdsManager.Get.RewardedVideoCompleted -= OnDoubleMedalsVideoComplete;
+        AdsManager.Get.RewardedVideoCompleted -= OnChestVideoComplete;
     }
     void OnComplete()
     {

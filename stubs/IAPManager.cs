@@ -1,0 +1,13 @@
+// Stand-in for the app store's in-app purchases: no store here, so nothing is ever paid.
+using UnityEngine;
+
+public class IAPManager : MonoBehaviour
+{
+    public bool Initialized { get; private set; }
+
+    public void Init()
+    {
+        Initialized = true;
+        Debug.Log("IAP: store opened, nothing paid");
+    }
+}
