@@ -196,6 +196,7 @@ public class PlayerSlot : MonoBehaviour
 
         mDeltaXp		= xpAdded;
         mLastPlayerXP	+= delta;
+        mXp.fillAmount	= GetCurrentXP() / GetExperienceForLevel(mPlayerData.StatsData.Level + 1);
         if( mCurrentTimer >= TIME_ANIM_FILL )
         {
             // Ends exactly on the stored XP so small frame steps leave no rounding drift.

@@ -1,0 +1,177 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class ChestTests : SceneTest
+{
+    private static ChestOnClick Slot(string name)
+    {
+        return Named(name).GetComponent<ChestOnClick>();
+    }
+
+    private static Chest Stack(ChestRarity rarity)
+    {
+        return Player.Inventory.Chests.Find(c => c.Rarity == rarity);
+    }
+
+    [Fact]
+    public void MainMenuBadgeCountsStoredChestsAndTheDailyOne()
+    {
+        MainMenu menu = Find<MainMenu>();
+        Assert.Equal("3", menu.ChestCount.text);
+        Assert.True(menu.ChestButtonAnimator.GetBool("ChestAvailable"));
+
+        Player.Inventory.Chests.Clear();
+        Player.DailyChestTimeLeft = 60;
+        Player.RemoveChest(Player.Inventory.DailyChests[0]);
+
+        Assert.Equal("0", menu.ChestCount.text);
+        Assert.False(menu.ChestCount.transform.parent.gameObject.activeSelf);
+        Assert.False(menu.ChestButtonAnimator.GetBool("ChestAvailable"));
+    }
+
+    [Fact]
+    public void GuestOpensABronzeChestFromItsSlot()
+    {
+        Player.IsGuest = true;
+        Slot("BronzeChest").OnClick();
+
+        // The guest table's Bronze chest: 50 medals, 5 Smg cards, the Ninja skin.
+        List<UIReward> slots = RewardsManager.Get.UIRewards;
+        Assert.Equal("x50", slots[0].Count.text);
+        Assert.Equal("SMG", slots[1].Name.text);
+        Assert.Equal("Ninja", slots[2].Name.text);
+        Assert.True(slots[2].NewMark.activeSelf);
+        Assert.False(slots[3].gameObject.activeSelf);
+        Assert.Equal(17, Player.GetWeaponInfo("Smg").Count);
+        Assert.True(Player.HasSkin("Ninja"));
+        Assert.Equal(250, Player.Currencies.Medals);
+        Assert.Equal(1, Stack(ChestRarity.Bronze).Count);
+        Assert.True(Named("ChestPanel").activeSelf);
+        Assert.False(Named("MainPanel").activeSelf);
+    }
+
+    [Fact]
+    public void SignedInPlayerOpensAChestThenClosesIt()
+    {
+        Slot("SilverChest").OnClick();
+        Assert.Empty(RewardsManager.Get.UIRewards.FindAll(r => r.gameObject.activeSelf));
+
+        // The server's Silver chest: 120 medals, 5 gems, 4 Shotgun cards, the Ninja skin.
+        Play(0.1f);
+        Assert.Equal(250 + 119, Player.Currencies.Medals);
+        Assert.Equal(600 + 4, Player.Currencies.Gems);
+        Assert.True(Player.GetWeaponInfo("Shotgun").New);
+        Assert.True(Player.HasSkin("Ninja"));
+        Assert.Null(Stack(ChestRarity.Silver));
+        Assert.Equal("x120", RewardsManager.Get.UIRewards[0].Count.text);
+        Assert.Equal("Medals", RewardsManager.Get.UIRewards[0].Name.text);
+
+        // The chest again button shows after the rewards.
+        Play(2.7f);
+        Assert.True(RewardsManager.Get.GetAnotherChestButton.activeSelf);
+
+        RewardsManager.Get.CloseChest();
+        Assert.True(Named("MainPanel").activeSelf);
+        Assert.False(Named("ChestPanel").activeSelf);
+        Assert.False(RewardsManager.Get.UIRewards[0].gameObject.activeSelf);
+        Assert.Equal("369", Find<PlayerSlot>().Medals.text);
+    }
+
+    [Fact]
+    public void DuplicatesArePaidInMedals()
+    {
+        Player.AddSkin("Ninja", false);
+        Player.AddWeapons("Shotgun", 1);
+        Player.GetWeaponInfo("Shotgun").Level = 4;
+
+        RewardsManager.Get.OpenChest(Stack(ChestRarity.Silver), false);
+        Play(0.1f);
+
+        // The skin pays 25 at once; the maxed weapon's 4 cards pay 4 x 25; the total goes out
+        // less one: 120 + 100 + 25 - 1.
+        Assert.Equal(250 + 25 + 244, Player.Currencies.Medals);
+        Assert.Equal(1, Player.GetWeaponInfo("Shotgun").Count);
+        Assert.True(RewardsManager.Get.UIRewards[2].DuplicateMark.activeSelf);
+        Assert.True(RewardsManager.Get.UIRewards[3].DuplicateMark.activeSelf);
+        Assert.Contains("OpenCrate Silver medals 245 gems 5", string.Join("\n", AnalyticsEvents.Get.Events));
+        Assert.Equal(10, RewardsManager.Get.GetDuplicatePrice(RewardRarity.Common));
+        Assert.Equal(500, RewardsManager.Get.GetDuplicatePrice(RewardRarity.Legendary));
+    }
+
+    [Fact]
+    public void FreeChestOpensOnlyWithATicket()
+    {
+        Chest free = new Chest { Id = "chest-free", Rarity = ChestRarity.Free };
+        Player.Inventory.Chests.Add(free);
+        RewardsManager.Get.OpenChest(free, false);
+        Assert.True(MenuManager.Get.WaitingPanel.activeSelf);
+
+        Play(0.1f);
+        Assert.False(MenuManager.Get.WaitingPanel.activeSelf);
+        Assert.Equal(0, Player.Currencies.FreeTicket);
+        Assert.Equal(5, Player.GetWeaponInfo("Pistol").Count);
+        Assert.DoesNotContain(free, Player.Inventory.Chests);
+
+        // Without a ticket left, nothing opens.
+        Chest another = new Chest { Id = "chest-free-2", Rarity = ChestRarity.Free };
+        Player.Inventory.Chests.Add(another);
+        RewardsManager.Get.CloseChest();
+        RewardsManager.Get.OpenChest(another, false);
+        Play(0.1f);
+        Assert.Contains(another, Player.Inventory.Chests);
+        Assert.False(Named("ChestPanel").activeSelf);
+    }
+
+    [Fact]
+    public void ServerItemsBecomeRewards()
+    {
+        Chest chest = new Chest();
+        chest.GenerateRewards(
+            new List<RewardsManager.ItemInstance>
+            {
+                new RewardsManager.ItemInstance { ItemId = "Sniper", ItemClass = "Weapon", UsesIncrementedBy = 3 },
+                new RewardsManager.ItemInstance { ItemId = "Robot", ItemClass = "Skin" }
+            },
+            new Dictionary<string, uint> { { "MD", 30 }, { "HD", 2 }, { "XX", 9 } });
+
+        Assert.Equal(4, chest.Rewards.Count);
+        Assert.Equal(RewardType.Medals, chest.Rewards[0].Type);
+        Assert.Equal(30, chest.Rewards[0].Count);
+        Assert.Equal(RewardType.Gems, chest.Rewards[1].Type);
+        Assert.Equal(RewardType.Weapon, chest.Rewards[2].Type);
+        Assert.Equal(RewardRarity.Epic, chest.Rewards[2].Rarity);
+        Assert.Equal(3, chest.Rewards[2].Count);
+        Assert.Equal(RewardType.Skin, chest.Rewards[3].Type);
+        Assert.Equal(RewardRarity.Epic, chest.Rewards[3].Rarity);
+        Assert.Equal(1, chest.Rewards[3].Count);
+    }
+
+    [Fact]
+    public void ChestSlotsCountPerRarityAndTheDailyChest()
+    {
+        UIChestsBox box = Find<UIChestsBox>();
+        Assert.Equal(new[] { 1, 2, 1, 0 }, System.Array.ConvertAll(box.Chests, c => c.Count));
+        Assert.Equal("key-daily", box.Chests[0].CurrentChest.KeyId);
+        Assert.False(box.Chests[3].Button.interactable);
+        Assert.False(box.FreeChestTimerObject.activeSelf);
+
+        // Opening the daily chest with its key starts the wait for the next one.
+        box.Chests[0].OnClick();
+        Play(0.1f);
+        Assert.Equal(600 + 1, Player.Currencies.Gems);
+        RewardsManager.Get.CloseChest();
+        Assert.Equal(0, box.Chests[0].Count);
+        Assert.True(box.FreeChestTimerObject.activeSelf);
+
+        Player.DailyChestTimeLeft = 3725.75f;
+        Engine.Frame(0.5f);
+        Assert.Equal("Next free chest in 01:02:05", box.FreeChestTimerTxt.text);
+
+        // Once the wait is over the next daily chest shows in its slot.
+        Player.DailyChestTimeLeft = 0.5f;
+        Play(1);
+        Assert.Equal(1, box.Chests[0].Count);
+        Assert.False(box.FreeChestTimerObject.activeSelf);
+    }
+}
