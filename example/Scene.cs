@@ -89,7 +89,7 @@ public static class Scene
 
         MainMenu chestButton = Add<MainMenu>(main, "ChestButton");
         chestButton.ChestButtonAnimator = chestButton.gameObject.AddComponent<Animator>();
-        chestButton.ChestCount = Add<Text>(Obj(chestButton.gameObject, "Badge"), "Count");
+        Badge(chestButton.gameObject, "Badge", out chestButton.ChestCount);
 
         PlayMode playMode = Add<PlayMode>(main, "PlayMode");
         playMode.ModeImage = playMode.gameObject.AddComponent<Image>();
@@ -108,16 +108,11 @@ public static class Scene
         playerSlot.XpNeeded = new List<int>();
 
         TopBar topBar = Add<TopBar>(main, "TopBar");
-        topBar.SkinsNotificationsText = Add<Text>(Obj(topBar.gameObject, "Skins"), "Count");
-        topBar.SkinsNotifications = topBar.SkinsNotificationsText.transform.parent.gameObject;
-        topBar.WeaponsNotificationsText = Add<Text>(Obj(topBar.gameObject, "Weapons"), "Count");
-        topBar.WeaponsNotifications = topBar.WeaponsNotificationsText.transform.parent.gameObject;
-        topBar.WeaponsUpgradeNotificationsText = Add<Text>(Obj(topBar.gameObject, "Upgrades"), "Count");
-        topBar.WeaponsUpgradeNotifications = topBar.WeaponsUpgradeNotificationsText.transform.parent.gameObject;
-        topBar.SocialNotificationsText = Add<Text>(Obj(topBar.gameObject, "Social"), "Count");
-        topBar.SocialNotifications = topBar.SocialNotificationsText.transform.parent.gameObject;
-        topBar.ShopNotificationsText = Add<Text>(Obj(topBar.gameObject, "Shop"), "Count");
-        topBar.ShopNotifications = topBar.ShopNotificationsText.transform.parent.gameObject;
+        topBar.SkinsNotifications = Badge(topBar.gameObject, "Skins", out topBar.SkinsNotificationsText);
+        topBar.WeaponsNotifications = Badge(topBar.gameObject, "Weapons", out topBar.WeaponsNotificationsText);
+        topBar.WeaponsUpgradeNotifications = Badge(topBar.gameObject, "Upgrades", out topBar.WeaponsUpgradeNotificationsText);
+        topBar.SocialNotifications = Badge(topBar.gameObject, "Social", out topBar.SocialNotificationsText);
+        topBar.ShopNotifications = Badge(topBar.gameObject, "Shop", out topBar.ShopNotificationsText);
 
         Add<SocialMediaLinks>(main, "SocialLinks").Version = Add<Text>(main, "Version");
 
@@ -332,6 +327,16 @@ public static class Scene
     private static TextMeshProUGUI Tmp(GameObject parent, string name)
     {
         return Add<TextMeshProUGUI>(parent, name);
+    }
+
+    /// <summary>
+    /// A badge: an object shown or hidden, holding its count.
+    /// </summary>
+    private static GameObject Badge(GameObject parent, string name, out Text count)
+    {
+        GameObject badge = Obj(parent, name);
+        count = Add<Text>(badge, "Count");
+        return badge;
     }
 
     private static Sprite Art(string name)
