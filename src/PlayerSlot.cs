@@ -141,10 +141,10 @@ public class PlayerSlot : MonoBehaviour
 		int level;
 
 		level = 0;
-		// Subtracts each level's cost while XP remains, so a partly earned level counts. With base
-		// 100 and coeff 0, XP 150 pays 100 for level 2 and then goes negative on 250, giving level
-		// 2. XP of zero or less gives level 1.
-		while (experience > 0)
+		// Subtracts each level's cost while the XP left is zero or more, so a partly earned level
+		// counts. With base 100 and coeff 0, XP 150 pays 100 for level 2 and then goes negative on
+		// 250, giving level 2. XP of zero or less gives level 1.
+		while (experience >= 0)
 		{
 			level++;
 			experience -= GetExperienceForLevel(level+1);

@@ -248,10 +248,9 @@ public class RewardsManager : MonoBehaviour
                 else
                 {
 					lDuplicated = true;
-					// Skin duplicates pay a single duplicate price whatever the Count, and are
-					// sent to the server right away.
+					// Skin duplicates pay a single duplicate price whatever the Count, sent with
+					// the total.
 					int lMedalsValue = GetDuplicatePrice(lReward.Rarity);
-					PlayFabServer.Get.AddCurrency("MD", lMedalsValue, 0);
 					lMedals += lMedalsValue;
 				}
 
@@ -265,13 +264,12 @@ public class RewardsManager : MonoBehaviour
 
 		if (!PlayerData.Get.IsGuest)
 		{
-			// Only totals above one are sent, and one less than the total is sent: 50 medals go
-			// out as 49. The totals include duplicate payouts.
-			if (lMedals > 1)
-				PlayFabServer.Get.AddCurrency ("MD", lMedals - 1, 1);
+			// Only totals above zero are sent. The totals include duplicate payouts.
+			if (lMedals > 0)
+				PlayFabServer.Get.AddCurrency ("MD", lMedals, 1);
 
-			if (lGems > 1)
-				PlayFabServer.Get.AddCurrency ("HD", lGems - 1, 1);
+			if (lGems > 0)
+				PlayFabServer.Get.AddCurrency ("HD", lGems, 1);
 		}
 
         AnalyticsEvents.Get.LogOpenCrateEvent(rarity.ToString(), lMedals, lGems, lItemIds);

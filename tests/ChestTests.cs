@@ -49,6 +49,13 @@ public class ChestTests : SceneTest
         Assert.Equal(1, Stack(ChestRarity.Bronze).Count);
         Assert.True(Named("ChestPanel").activeSelf);
         Assert.False(Named("MainPanel").activeSelf);
+
+        // The guest table's daily chest: 30 medals.
+        RewardsManager.Get.CloseChest();
+        Slot("FreeChest").OnClick();
+        Play(0.1f);
+        Assert.Equal("x30", slots[0].Count.text);
+        Assert.Contains("OpenCrate Daily medals 30 gems 0", string.Join("\n", AnalyticsEvents.Get.Events));
     }
 
     [Fact]
@@ -59,8 +66,8 @@ public class ChestTests : SceneTest
 
         // The server's Silver chest: 120 medals, 5 gems, 4 Shotgun cards, the Ninja skin.
         Play(0.1f);
-        Assert.Equal(250 + 119, Player.Currencies.Medals);
-        Assert.Equal(600 + 4, Player.Currencies.Gems);
+        Assert.Equal(250 + 120, Player.Currencies.Medals);
+        Assert.Equal(600 + 5, Player.Currencies.Gems);
         Assert.True(Player.GetWeaponInfo("Shotgun").New);
         Assert.True(Player.HasSkin("Ninja"));
         Assert.Null(Stack(ChestRarity.Silver));
@@ -75,7 +82,7 @@ public class ChestTests : SceneTest
         Assert.True(Named("MainPanel").activeSelf);
         Assert.False(Named("ChestPanel").activeSelf);
         Assert.False(RewardsManager.Get.UIRewards[0].gameObject.activeSelf);
-        Assert.Equal("369", Find<PlayerSlot>().Medals.text);
+        Assert.Equal("370", Find<PlayerSlot>().Medals.text);
     }
 
     [Fact]
@@ -88,9 +95,10 @@ public class ChestTests : SceneTest
         RewardsManager.Get.OpenChest(Stack(ChestRarity.Silver), false);
         Play(0.1f);
 
-        // The skin pays 25 at once; the maxed weapon's 4 cards pay 4 x 25; the total goes out
-        // less one: 120 + 100 + 25 - 1.
-        Assert.Equal(250 + 25 + 244, Player.Currencies.Medals);
+        // The skin pays 25 once; the maxed weapon's 4 cards pay 4 x 25; the total goes out in
+        // one: 120 + 100 + 25.
+        Assert.Equal(250 + 245, Player.Currencies.Medals);
+        Assert.Single(Log.ToString().Split('\n'), l => l.StartsWith("PlayFab: MD"));
         Assert.Equal(1, Player.GetWeaponInfo("Shotgun").Count);
         Assert.True(RewardsManager.Get.UIRewards[2].DuplicateMark.activeSelf);
         Assert.True(RewardsManager.Get.UIRewards[3].DuplicateMark.activeSelf);
@@ -159,7 +167,7 @@ public class ChestTests : SceneTest
         // Opening the daily chest with its key starts the wait for the next one.
         box.Chests[0].OnClick();
         Play(0.1f);
-        Assert.Equal(600 + 1, Player.Currencies.Gems);
+        Assert.Equal(600 + 2, Player.Currencies.Gems);
         RewardsManager.Get.CloseChest();
         Assert.Equal(0, box.Chests[0].Count);
         Assert.True(box.FreeChestTimerObject.activeSelf);

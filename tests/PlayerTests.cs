@@ -52,8 +52,9 @@ public class PlayerTests : SceneTest
         Assert.Equal(350, slot.GetExperienceForLevel(4));
         Assert.Equal(650, slot.GetTotalExperienceForLevel(4));
 
-        int[] xps = { 0, 100, 101, 300, 301, 650, 651 };
-        int[] levels = { 1, 1, 2, 2, 3, 3, 4 };
+        // A level counts from its exact total.
+        int[] xps = { 0, 99, 100, 649, 650 };
+        int[] levels = { 1, 1, 2, 3, 4 };
         for (int i = 0; i < xps.Length; i++)
         {
             Player.StatsData.XP = xps[i];

@@ -73,7 +73,14 @@ namespace UnityEngine.UI
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public float fillAmount { get; set; } = 1f;
+        private float mFillAmount = 1f;
+
+        // Unity keeps the fill within 0..1.
+        public float fillAmount
+        {
+            get { return mFillAmount; }
+            set { mFillAmount = System.Math.Clamp(value, 0f, 1f); }
+        }
     }
 
     public class Text : MonoBehaviour
