@@ -10,9 +10,10 @@ using Object = UnityEngine.Object;
 /// Plays the host's part that Unity plays for these scripts: loads the scene, runs its frames and
 /// routes the player's taps, typed one a line, to the scripts' methods. After each line it prints
 /// the texts, the pictures and the objects shown or hidden that changed.
-///   Target.Method args   Target: an object's name, or a component's type (the first one), or a
-///                        type with that static method. A method with one parameter of another
-///                        type takes the rest of the line as JSON. "" is an empty string.
+///   Target.Method args   Target: an object's name (its components, then the object itself), or a
+///                        component's type (the first one), or a type with that static method.
+///                        A method with one parameter of another type takes the rest of the
+///                        line as JSON. "" is an empty string.
 ///   wait SECONDS         plays frames of 1/30 s.
 /// </summary>
 public static class Program
@@ -86,12 +87,16 @@ public static class Program
         string target = words[0].Substring(0, dot);
         string methodName = words[0].Substring(dot + 1);
 
-        // An object of the scene by name, else the first component of that type, else the type.
+        // An object of the scene by name (its components, then the object: the scene's buttons
+        // call SetActive too), else the first component of that type, else the type.
         List<object> candidates = new List<object>();
         GameObject gameObject = Object.FindObjectsOfType<Transform>().Select(t => t.gameObject).FirstOrDefault(g => g.name == target);
         Type type = FindType(target);
         if (gameObject != null)
+        {
             candidates.AddRange(Object.FindObjectsOfType<Component>().Where(c => c.gameObject == gameObject));
+            candidates.Add(gameObject);
+        }
         else if (type != null && typeof(Component).IsAssignableFrom(type))
             candidates.AddRange(Object.FindObjectsOfType<Component>().Where(c => type.IsInstanceOfType(c)).Take(1));
 

@@ -107,7 +107,8 @@ public static class Scene
         playerSlot.Gems = Tmp(playerSlot.gameObject, "Gems");
         playerSlot.XpNeeded = new List<int>();
 
-        TopBar topBar = Add<TopBar>(main, "TopBar");
+        // The top bar stands beside the menus, so it follows the player whichever menu is shown.
+        TopBar topBar = Add<TopBar>(ui, "TopBar");
         topBar.SkinsNotifications = Badge(topBar.gameObject, "Skins", out topBar.SkinsNotificationsText);
         topBar.WeaponsNotifications = Badge(topBar.gameObject, "Weapons", out topBar.WeaponsNotificationsText);
         topBar.WeaponsUpgradeNotifications = Badge(topBar.gameObject, "Upgrades", out topBar.WeaponsUpgradeNotificationsText);
@@ -130,7 +131,8 @@ public static class Scene
         chestBox.FreeChestTimerTxt = Tmp(chestBox.FreeChestTimerObject, "Text");
 
         Add<UIPlayBox>(main, "PlayBox").ChestBox = chestBox.gameObject;
-        Add<UILittleNotification>(main, "Notification").Label = Add<Text>(main, "NotificationLabel");
+        UILittleNotification notification = Add<UILittleNotification>(main, "Notification");
+        notification.Label = Add<Text>(notification.gameObject, "Label");
         Add<SwitchOnOffToggle>(main, "Toggle");
         Add<SkinNew>(main, "SkinCard").IsNew = Obj(main, "SkinNewMark");
 
@@ -159,16 +161,10 @@ public static class Scene
         unlock.Ammo = Add<Text>(unlock.WeaponTooltip, "Ammo");
         unlock.WeaponName = Add<Text>(unlock.WeaponTooltip, "WeaponName");
 
-        UIAvatar avatar = Add<UIAvatar>(main, "FriendAvatar");
-        avatar.Type = AvatarType.FRIEND;
-        avatar.Avatar = avatar.gameObject.AddComponent<Image>();
-        avatar.DefaultAvatar = Art("DefaultAvatar");
-        avatar.Avatar.sprite = avatar.DefaultAvatar;
-        avatar.WaitingAnim = Obj(avatar.gameObject, "Waiting", false);
-        Add<Animator>(avatar.WaitingAnim, "Dots");
+        UIAvatar avatar = Avatar(main, "FriendAvatar", AvatarType.FRIEND);
         avatar.CheckYes = Obj(avatar.gameObject, "Ready", false);
         avatar.Tooltip = Add<Text>(avatar.gameObject, "Tooltip");
-        avatar.LeaderSprite = Obj(avatar.gameObject, "Leader", false);
+        Avatar(main, "GroupAvatar", AvatarType.GROUP);
 
         // The tutorial's steps are its children.
         Tutorial tutorial = Add<Tutorial>(main, "Tutorial");
@@ -337,6 +333,22 @@ public static class Scene
         GameObject badge = Obj(parent, name);
         count = Add<Text>(badge, "Count");
         return badge;
+    }
+
+    /// <summary>
+    /// An avatar: its picture, the waiting dots and the leader mark.
+    /// </summary>
+    private static UIAvatar Avatar(GameObject parent, string name, AvatarType type)
+    {
+        UIAvatar avatar = Add<UIAvatar>(parent, name);
+        avatar.Type = type;
+        avatar.Avatar = avatar.gameObject.AddComponent<Image>();
+        avatar.DefaultAvatar = Art("DefaultAvatar");
+        avatar.Avatar.sprite = avatar.DefaultAvatar;
+        avatar.WaitingAnim = Obj(avatar.gameObject, "Waiting", false);
+        Add<Animator>(avatar.WaitingAnim, "Dots");
+        avatar.LeaderSprite = Obj(avatar.gameObject, "Leader", false);
+        return avatar;
     }
 
     private static Sprite Art(string name)

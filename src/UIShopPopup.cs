@@ -18,6 +18,7 @@ public class UIShopPopup : MonoBehaviour
     {
         mItem = null;
         Title.text = string.Empty;
+        Icon.sprite = null;
         Price.text = price.ToString();
         gameObject.SetActive(true);
     }

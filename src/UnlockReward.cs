@@ -24,7 +24,7 @@ public class UnlockReward : MonoBehaviour
 	public Text WeaponName;
 
 	/// <summary>
-	/// Each branch hides the other tooltip, so only one is shown.
+	/// Each branch shows its own tooltip and hides the other, so only one is shown.
 	/// </summary>
 	public void Init(string name, bool isSkin)
 	{
@@ -41,6 +41,7 @@ public class UnlockReward : MonoBehaviour
 	void InitSkin(string name)
 	{
 		WeaponTooltip.SetActive(false);
+		SkinTooltip.SetActive(true);
 
 		Skin skin = SkinsManager.Get.SkinsDict[name];
 		MainSprite.sprite = skin.Sprite;
@@ -67,6 +68,7 @@ public class UnlockReward : MonoBehaviour
 	void InitWeapon(string name)
 	{
 		SkinTooltip.SetActive(false);
+		WeaponTooltip.SetActive(true);
 
 		GameObject weaponGO = WeaponsManager.Get.WeaponsDict[name];
 		Weapon weapon = weaponGO.GetComponent<Weapon>();

@@ -164,7 +164,7 @@ public class PlayFabServer : MonoBehaviour
     }
 
     /// <summary>
-    /// Takes the item's gems and grants its currencies and weapon cards.
+    /// Takes the item's gems and grants its currencies, and the weapon cards of a catalog item.
     /// </summary>
     public void PurchaseItem(StoreItemInfo item)
     {
@@ -173,9 +173,12 @@ public class PlayFabServer : MonoBehaviour
         {
             AddCurrency(currency.Key, (int)currency.Value, 0);
         }
-        foreach (KeyValuePair<string, int> weapon in ((CatalogStoreItem)item).Weapons)
+        if (item is CatalogStoreItem catalogItem)
         {
-            PlayerData.Get.AddWeapons(weapon.Key, weapon.Value);
+            foreach (KeyValuePair<string, int> weapon in catalogItem.Weapons)
+            {
+                PlayerData.Get.AddWeapons(weapon.Key, weapon.Value);
+            }
         }
     }
     #endregion

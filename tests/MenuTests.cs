@@ -65,6 +65,8 @@ public class MenuTests : SceneTest
         // Smg holds 12 of the 10 cards its upgrade needs; Pistol 3 of 10.
         Assert.Equal("1", bar.WeaponsUpgradeNotificationsText.text);
 
+        // The bar follows the player from any menu.
+        MenuManager.Get.GoToChest();
         Player.AddSkin("Ninja", true);
         Assert.True(bar.SkinsNotifications.activeSelf);
         Assert.Equal("1", bar.SkinsNotificationsText.text);
@@ -120,6 +122,7 @@ public class MenuTests : SceneTest
         Assert.Equal("99+", badge.Label.text);
         badge.ShowNotification(0);
         Assert.False(badge.gameObject.activeSelf);
+        Assert.False(badge.Label.gameObject.activeInHierarchy);
     }
 
     [Fact]

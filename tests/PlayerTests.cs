@@ -126,15 +126,16 @@ public class PlayerTests : SceneTest
     {
         UnlockReward tooltip = Find<UnlockReward>();
         tooltip.Init("Ninja", true);
+        Assert.True(tooltip.SkinTooltip.activeSelf);
         Assert.False(tooltip.WeaponTooltip.activeSelf);
         Assert.Equal("Ninja", tooltip.SkinName.text);
         Assert.Equal("Stealth", tooltip.PerkName.text);
         Assert.Equal("Hidden from the minimap", tooltip.PerkDesc.text);
         Assert.Equal(0.5f, tooltip.MainSprite.color.a);
 
-        tooltip.WeaponTooltip.SetActive(true);
         Player.GetWeaponInfo("Smg").Level = 3;
         tooltip.Init("Smg", false);
+        Assert.True(tooltip.WeaponTooltip.activeSelf);
         Assert.False(tooltip.SkinTooltip.activeSelf);
         Assert.Equal("SMG", tooltip.WeaponName.text);
         Assert.Equal("11", tooltip.Damage.text);

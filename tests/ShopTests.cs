@@ -39,8 +39,12 @@ public class ShopTests : SceneTest
         Assert.Equal("x1000", shop.Quantities[2].text);
         Assert.True(shop.Button.interactable);
 
+        // The popup shown for a medal pack, then cancelled, keeps no picture for the bundle.
+        ShopMenu.Get.MedalTiles[0].PurchaseItem();
+        Popup.gameObject.SetActive(false);
         shop.PurchaseItem();
         Assert.Equal("500", Popup.Price.text);
+        Assert.Null(Popup.Icon.sprite);
         Popup.Confirm();
         Assert.True(Player.MyUserData.BundleBought);
         Assert.Equal(100, Player.Currencies.Gems);
@@ -141,6 +145,14 @@ public class ShopTests : SceneTest
         Assert.Equal(400, Player.Currencies.Gems);
         Assert.Equal(2750, Player.Currencies.Medals);
         Assert.Equal("2750", PlayerSlot.Get.Medals.text);
+
+        // A store item as the server sends it, with currencies alone.
+        tile.Init(new StoreItemInfo { Name = "MEDALS_BIG", GemPrice = 75, VirtualCurrencies = new Dictionary<string, uint> { { "MD", 900 } } });
+        tile.PurchaseItem();
+        Popup.Confirm();
+        Assert.False(Popup.gameObject.activeSelf);
+        Assert.Equal(325, Player.Currencies.Gems);
+        Assert.Equal(3650, Player.Currencies.Medals);
     }
 
     [Fact]

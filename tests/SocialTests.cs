@@ -58,10 +58,14 @@ public class SocialTests : SceneTest
         avatar.Clear();
         Assert.False(avatar.WaitingAnim.activeSelf);
 
-        avatar.Type = AvatarType.GROUP;
-        avatar.Init(new Friend { UserId = "u1", Leader = true });
-        Assert.True(avatar.LeaderSprite.activeSelf);
-        Assert.Equal("A_UI_Dots", avatar.WaitingAnim.GetComponentInChildren<Animator>().CurrentState);
+        // A group avatar waits until the friend is grouped and marks the leader.
+        UIAvatar group = Named("GroupAvatar").GetComponent<UIAvatar>();
+        group.Init(new Friend { UserId = "u1", Leader = true });
+        Assert.True(group.LeaderSprite.activeSelf);
+        Assert.Equal("A_UI_Dots", group.WaitingAnim.GetComponentInChildren<Animator>().CurrentState);
+        group.Init(new Friend { UserId = "u1", IsGrouped = true });
+        Assert.False(group.WaitingAnim.activeSelf);
+        Assert.False(group.LeaderSprite.activeSelf);
     }
 
     [Fact]
