@@ -12,9 +12,10 @@ public class NotificationRequest
 }
 
 /// <summary>
-/// A notification that shows queued requests one at a time, each for Delay seconds.
+/// A notification that shows queued requests one at a time, each for Delay seconds. Each kind of
+/// notification times, accepts and declines its requests itself.
 /// </summary>
-public class UINotification : MonoBehaviour
+public abstract class UINotification : MonoBehaviour
 {
     public float    Delay = 4f;
     public Text     Message;
@@ -35,12 +36,7 @@ public class UINotification : MonoBehaviour
             NextRequest();
     }
 
-    protected virtual void Update()
-    {
-        mCurrentTimer += Time.deltaTime;
-        if (mCurrentTimer >= mDelay)
-            NextRequest();
-    }
+    protected abstract void Update();
 
     public virtual void NextRequest()
     {
@@ -55,15 +51,9 @@ public class UINotification : MonoBehaviour
         Refresh();
     }
 
-    public virtual void Accept()
-    {
-        NextRequest();
-    }
+    public abstract void Accept();
 
-    public virtual void Decline()
-    {
-        NextRequest();
-    }
+    public abstract void Decline();
 
     protected virtual void Refresh()
     {

@@ -21,14 +21,11 @@ public class Weapon : MonoBehaviour
     public GameObject       ParticleEffects;
 
     /// <summary>
-    /// Damage at that level; with the upgrade, what the next level adds too.
+    /// Damage at that level.
     /// </summary>
     public string GetDisplayDamage(int level, bool withUpgrade)
     {
-        string text = Mathf.RoundToInt(Config.Damage + Config.DamageByLevel * (level - 1)).ToString();
-        if (withUpgrade)
-            text += " +" + Mathf.RoundToInt(Config.DamageByLevel);
-        return text;
+        return Mathf.RoundToInt(Config.Damage + Config.DamageByLevel * (level - 1)).ToString();
     }
 
     public string GetDisplayFireRate()

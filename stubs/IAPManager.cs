@@ -3,11 +3,8 @@ using UnityEngine;
 
 public class IAPManager : MonoBehaviour
 {
-    public bool Initialized { get; private set; }
-
     public void Init()
     {
-        Initialized = true;
         Debug.Log("IAP: store opened, nothing paid");
     }
 }

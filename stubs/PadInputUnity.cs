@@ -18,16 +18,15 @@ public class PadInputUnity : MonoBehaviour
 
     // The popup that takes it hands it back when it closes.
     public bool HaveThePriority { get; set; } = true;
-    public bool CursorVisible { get; private set; } = true;
 
     private void Awake()
     {
         sInstance = this;
     }
 
+    // No cursor here to hide.
     public void SetStateCursorInvisible()
     {
-        CursorVisible = false;
     }
 
     /// <summary>

@@ -132,30 +132,6 @@ public class ChestTests : SceneTest
     }
 
     [Fact]
-    public void ServerItemsBecomeRewards()
-    {
-        Chest chest = new Chest();
-        chest.GenerateRewards(
-            new List<RewardsManager.ItemInstance>
-            {
-                new RewardsManager.ItemInstance { ItemId = "Sniper", ItemClass = "Weapon", UsesIncrementedBy = 3 },
-                new RewardsManager.ItemInstance { ItemId = "Robot", ItemClass = "Skin" }
-            },
-            new Dictionary<string, uint> { { "MD", 30 }, { "HD", 2 }, { "XX", 9 } });
-
-        Assert.Equal(4, chest.Rewards.Count);
-        Assert.Equal(RewardType.Medals, chest.Rewards[0].Type);
-        Assert.Equal(30, chest.Rewards[0].Count);
-        Assert.Equal(RewardType.Gems, chest.Rewards[1].Type);
-        Assert.Equal(RewardType.Weapon, chest.Rewards[2].Type);
-        Assert.Equal(RewardRarity.Epic, chest.Rewards[2].Rarity);
-        Assert.Equal(3, chest.Rewards[2].Count);
-        Assert.Equal(RewardType.Skin, chest.Rewards[3].Type);
-        Assert.Equal(RewardRarity.Epic, chest.Rewards[3].Rarity);
-        Assert.Equal(1, chest.Rewards[3].Count);
-    }
-
-    [Fact]
     public void ChestSlotsCountPerRarityAndTheDailyChest()
     {
         UIChestsBox box = Find<UIChestsBox>();

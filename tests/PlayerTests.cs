@@ -25,7 +25,7 @@ public class PlayerTests : SceneTest
         Assert.Equal("257", slot.Medals.text);
 
         Play(0.1f);
-        Assert.Equal("Alex", slot.ProfilePic.sprite.name);
+        Assert.Same(Player.ProfilePic, slot.ProfilePic.sprite);
 
         // The fill follows the XP over a second; past the level's end a level-up is due.
         Player.AddXP(300, true);

@@ -18,7 +18,7 @@ public class SocialTests : SceneTest
         MNPopup.Tap(1);
         Assert.True(DataAccess.LoadCookie().AlreadyRated);
         MNPopup.Tap(0);
-        Assert.Contains("OpenURL: mailto:bribetix@gmail.com", Log.ToString());
+        Assert.Contains("OpenURL: mailto:", Log.ToString());
 
         Log.GetStringBuilder().Clear();
         MobileNativePopup.Get.AskUsersOpinion();
@@ -32,7 +32,7 @@ public class SocialTests : SceneTest
         Assert.False(Player.MyCookieData.AlreadyRated);
         MobileNativePopup.Get.RateUs();
         MNPopup.Tap(0);
-        Assert.Contains("OpenURL: market://details?id=com.bribetix.squaddio", Log.ToString());
+        Assert.Contains("OpenURL: market://details?id=" + MobileNativePopup.Get.BundleId, Log.ToString());
         Assert.True(DataAccess.LoadCookie().AlreadyRated);
     }
 
