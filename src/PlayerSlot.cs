@@ -67,6 +67,11 @@ public class PlayerSlot : MonoBehaviour
 		PlayerData.Get.ProfilePicReady += PlayerProfilePicReady;
 	}
 
+	private void OnDestroy()
+	{
+		PlayerData.Get.ProfilePicReady -= PlayerProfilePicReady;
+	}
+
     private void Update()
     {
         if (mShowXpAnim)

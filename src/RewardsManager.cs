@@ -176,6 +176,12 @@ public class RewardsManager : MonoBehaviour
 
 			PlayerData.Get.Inventory.Chests.Remove(mFreeChest);
 		}
+		else
+		{
+			// No ticket left: the chest is no longer pending and the bars come back.
+			mPendingChests.Remove(mFreeChest.Id);
+			MenuManager.Get.MenuBars.enabled = true;
+		}
     }
 
     private void Server_Get_DataLoadedFailed()

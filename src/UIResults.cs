@@ -204,7 +204,7 @@ public class UIResults : Menu
 
             SetStartUIResults();
 
-            // Added each visit and removed only in the pad handlers once Ready is true.
+            // Added each visit and removed when the screen is left, by Respawn or GoToMenu.
             StartCoroutine(UpdateUIResults(player));
             PadInputUnity.Get.ButtonBotPressed   += OnPadClickRespawn;
             PadInputUnity.Get.ButtonRightPressed += OnPadClickMenu;
@@ -265,7 +265,7 @@ public class UIResults : Menu
         }
         else if (!Ready)
             return;
-        GoToMenu();
+        Login.Get.GoogleConnect();
     }
     public void OnClickFacebook()
     {
@@ -278,7 +278,7 @@ public class UIResults : Menu
         }
         else if (!Ready)
             return;
-        GoToMenu();
+        Login.Get.FacebookConnect();
     }
 
     private void OnPadClickRespawn()
@@ -331,6 +331,8 @@ public class UIResults : Menu
 
     private void Respawn()
 	{
+		PadInputUnity.Get.ButtonBotPressed   -= OnPadClickRespawn;
+		PadInputUnity.Get.ButtonRightPressed -= OnPadClickMenu;
 		Sound.Get.Play(SoundNames.UI_STARTGAME);
 
 		MenuManager.Get.GoToMenu(MenuManager.MenuType.Game);
@@ -339,6 +341,8 @@ public class UIResults : Menu
 
 	private void GoToMenu()
 	{
+		PadInputUnity.Get.ButtonBotPressed   -= OnPadClickRespawn;
+		PadInputUnity.Get.ButtonRightPressed -= OnPadClickMenu;
 		// Leaves the match before switching screens.
 		Matchmaking.Get.Disconnect();
 
@@ -363,8 +367,16 @@ public class UIResults : Menu
 
 		yield return new WaitForSeconds(1);
 
-		//Get the time spent with the crown
-		float timerLearderboard	= player.Stats.TimeWithCrown;
+		if (player.Stats.InLeaderboard)
+		{
+			// Closes the open leaderboard interval and clears the flag, so SetUIResults cannot add
+			// it a second time.
+			player.Stats.TimeInLeaderboard += Time.timeSinceLevelLoad - player.Stats.LastTimeInLeaderboard;
+			player.Stats.InLeaderboard = false;
+		}
+
+		//Get the time spent in the leaderboard, the one SetUIResults shows at the end
+		float timerLearderboard	= player.Stats.TimeInLeaderboard;
 
 		int minutes				= Mathf.FloorToInt(timeAlive / 60);
 		// 125.6 s gives 2 and 5, shown as "02:05".
@@ -373,14 +385,6 @@ public class UIResults : Menu
 		//Get the leaderboard time and shorten it
 		int minutesLeaderboard	= Mathf.FloorToInt(timerLearderboard / 60);
 		int secondsLeaderboard	= Mathf.FloorToInt(timerLearderboard - minutesLeaderboard * 60);
-
-		if (player.Stats.InLeaderboard)
-		{
-			// Closes the open leaderboard interval and clears the flag, so SetUIResults cannot add
-			// it a second time.
-			player.Stats.TimeInLeaderboard += Time.timeSinceLevelLoad - player.Stats.LastTimeInLeaderboard;
-			player.Stats.InLeaderboard = false;
-		}
 
 		CurrentLevel.text	= PlayerData.Get.StatsData.Level.ToString();
 		NextLevel.text		= ((int)PlayerData.Get.StatsData.Level + 1).ToString();

@@ -129,6 +129,13 @@ public class ChestTests : SceneTest
         Play(0.1f);
         Assert.Contains(another, Player.Inventory.Chests);
         Assert.False(Named("ChestPanel").activeSelf);
+        Assert.True(MenuManager.Get.MenuBars.enabled);
+
+        // It opens once a ticket comes.
+        Player.Currencies.FreeTicket = 1;
+        RewardsManager.Get.OpenChest(another, false);
+        Play(0.1f);
+        Assert.DoesNotContain(another, Player.Inventory.Chests);
     }
 
     [Fact]

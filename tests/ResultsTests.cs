@@ -58,10 +58,22 @@ public class ResultsTests : SceneTest
         Assert.True(Named("GamePanel").activeSelf);
         Assert.DoesNotContain("disconnected", Log.ToString());
 
-        // Once Ready, a press acts at once.
+        // Once Ready, a press acts at once: the sign-in buttons connect and stay on the screen.
+        Results.OnClickGoogle();
+        Results.OnClickFacebook();
+        Assert.Contains("Login: Google", Log.ToString());
+        Assert.Contains("Login: Facebook", Log.ToString());
+        Assert.True(Matchmaking.Get.Searching);
         Results.OnClickMenu();
         Assert.False(Matchmaking.Get.Searching);
         Assert.True(Named("MainPanel").activeSelf);
+
+        // Left by touch, the screen drops its pad handlers: the next visit's press respawns once.
+        Results.SwipeIn();
+        Play(5);
+        Log.GetStringBuilder().Clear();
+        PadInputUnity.Press("Bot");
+        Assert.Single(Log.ToString().Split('\n'), l => l.StartsWith("Matchmaking: looking"));
     }
 
     [Fact]
