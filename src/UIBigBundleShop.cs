@@ -86,7 +86,7 @@ public void PurchaseItem()
     }
     
     // 检查玩家是否有足够的宝石
-    if ((int)PlayerData.Get.Currencies.Gems >= mBundle.Price)
+    if (PlayerData.Get.Currencies.Gems >= mBundle.Price)
     {
         // 播放确认声音
         Sound.Get.Play(SoundNames.UI_CONFIRM);

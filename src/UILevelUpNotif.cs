@@ -21,12 +21,12 @@ private void OnEnable()
     ChestRarity currentChestRarity = ChestRarity.Bronze;
     // Gold is checked after silver, so a level divisible by both shows the gold chest; e.g. with
     // silver 5 and gold 10, level 10 shows gold.
-    if ((int)PlayerData.Get.StatsData.Level % TitleData.Get.Economy.SilverChestLevel == 0)
+    if (PlayerData.Get.StatsData.Level % TitleData.Get.Economy.SilverChestLevel == 0)
     {
         currentChestRarity = ChestRarity.Silver;
     }
 
-    if ((int)PlayerData.Get.StatsData.Level % TitleData.Get.Economy.GoldChestLevel == 0)
+    if (PlayerData.Get.StatsData.Level % TitleData.Get.Economy.GoldChestLevel == 0)
     {
         currentChestRarity = ChestRarity.Gold;
     }

@@ -65,7 +65,7 @@ public void PurchaseItem()
     }
     
     // With too few gems nothing happens: no sound or message.
-    if ((int)PlayerData.Get.Currencies.Gems >= mGemPrice)
+    if (PlayerData.Get.Currencies.Gems >= mGemPrice)
     {
         // Play sound
         Sound.Get.Play(SoundNames.UI_CONFIRM);

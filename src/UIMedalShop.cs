@@ -61,7 +61,7 @@ public class UIMedalShop : MonoBehaviour
 		else if (PlayerData.Get.Currencies.Gems >= GemPrice)
 		{
 			// Analytics fire when the popup opens, not when a purchase completes.
-			AnalyticsEvents.Get.LogUIEvent($"BuyMedals", Medals.ToString());
+			AnalyticsEvents.Get.LogUIEvent("BuyMedals", Medals.ToString());
 			AnalyticsManager.Get.LogBuyMedals(Medals);
 			NotificationManager.Get.ShopPopup.Show(mItem, MedalImage.sprite, string.Empty);
 		}

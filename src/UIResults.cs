@@ -77,7 +77,7 @@ public class UIResults : Menu
 		MenuManager.Get.MenuBars.enabled = false;
 
         //Level before the results, checked after leveling
-        mLevelBefore = (int)PlayerData.Get.StatsData.Level;
+        mLevelBefore = PlayerData.Get.StatsData.Level;
         // Click flags are reset each visit; ShowLevelUp acts on whichever one was set while the
         // animation ran.
         mClickedRespawn = false;
@@ -97,7 +97,7 @@ public class UIResults : Menu
 
         mDeaths++;
 
-        mDoubleMedalsAmount = (int)PlayerData.Get.Currencies.TemporaryMedals;
+        mDoubleMedalsAmount = PlayerData.Get.Currencies.TemporaryMedals;
 
         // The doubled medal amount has a floor of 30: 12 temporary medals shows "+30", 45 shows
         // "+45".
@@ -180,15 +180,15 @@ public class UIResults : Menu
             }
 
             //calculate the xp for current level aswell as total xp to level up
-            mNextLevelXP            = PlayerSlot.Get.GetExperienceForLevel((int)PlayerData.Get.StatsData.Level + 1);
+            mNextLevelXP            = PlayerSlot.Get.GetExperienceForLevel(PlayerData.Get.StatsData.Level + 1);
             // Totals are cumulative XP. If reaching the current level took 1000 and the next needs
             // 250, the next-level total is 1250 and the bar shows (XP − 1000) / 250.
-            mTotalXpToCurrentLevel  = PlayerSlot.Get.GetTotalExperienceForLevel((int)PlayerData.Get.StatsData.Level);
+            mTotalXpToCurrentLevel  = PlayerSlot.Get.GetTotalExperienceForLevel(PlayerData.Get.StatsData.Level);
             mTotalXpToNextLevel     = mTotalXpToCurrentLevel + mNextLevelXP;
 
 
             //Set xp from server
-            mStartXP        = (int)PlayerData.Get.StatsData.XP;
+            mStartXP        = PlayerData.Get.StatsData.XP;
             mCurrentXP      = mStartXP;
 
             // The gain goes into player data at once; the bar below only animates from the
@@ -387,7 +387,7 @@ public class UIResults : Menu
 		int secondsLeaderboard	= Mathf.FloorToInt(timerLearderboard - minutesLeaderboard * 60);
 
 		CurrentLevel.text	= PlayerData.Get.StatsData.Level.ToString();
-		NextLevel.text		= ((int)PlayerData.Get.StatsData.Level + 1).ToString();
+		NextLevel.text		= (PlayerData.Get.StatsData.Level + 1).ToString();
 
 		float lerpTime		= 1;
 		float startTime		= Time.timeSinceLevelLoad;
@@ -432,7 +432,7 @@ public class UIResults : Menu
 	private void SetStartUIResults()
 	{
         CurrentLevel.text = PlayerData.Get.StatsData.Level.ToString();
-        NextLevel.text = ((int)PlayerData.Get.StatsData.Level + 1).ToString();
+        NextLevel.text = (PlayerData.Get.StatsData.Level + 1).ToString();
 
         TimeAlive.text = string.Format("{0:00}:{1:00}", 0, 0);
         LeaderboardTime.text = string.Format("{0:00}:{1:00}", 0, 0);
@@ -458,7 +458,7 @@ public class UIResults : Menu
 		}
 
 		CurrentLevel.text = PlayerData.Get.StatsData.Level.ToString();
-		NextLevel.text = ((int)PlayerData.Get.StatsData.Level + 1).ToString();
+		NextLevel.text = (PlayerData.Get.StatsData.Level + 1).ToString();
 
 		minutes = Mathf.FloorToInt(mStats.TimeInLeaderboard / 60);
 		seconds = Mathf.FloorToInt(mStats.TimeInLeaderboard - minutes * 60);
@@ -534,13 +534,13 @@ public class UIResults : Menu
 
 		UpdateNextChest();
 
-		mNextLevelXP            = PlayerSlot.Get.GetExperienceForLevel((int)PlayerData.Get.StatsData.Level + 1);
+		mNextLevelXP            = PlayerSlot.Get.GetExperienceForLevel(PlayerData.Get.StatsData.Level + 1);
 		// Moves the level window up one level: the old next-level total becomes the current one.
 		mTotalXpToCurrentLevel  = mTotalXpToNextLevel;
 		mTotalXpToNextLevel     += mNextLevelXP;
 
 		CurrentLevel.text = PlayerData.Get.StatsData.Level.ToString();
-		NextLevel.text = ((int)PlayerData.Get.StatsData.Level + 1).ToString();
+		NextLevel.text = (PlayerData.Get.StatsData.Level + 1).ToString();
 	}
 
 
@@ -634,11 +634,11 @@ public class UIResults : Menu
         ChestRarity rarity = ChestRarity.Bronze;
         // Gold is checked after Silver, so a level matching both gets Gold. With Silver every 5
         // and Gold every 10, next level 10 is Gold and 15 is Silver.
-        if ((int)(PlayerData.Get.StatsData.Level + 1) % TitleData.Get.Economy.SilverChestLevel == 0)
+        if ((PlayerData.Get.StatsData.Level + 1) % TitleData.Get.Economy.SilverChestLevel == 0)
         {
             rarity = ChestRarity.Silver;
         }
-        if ((int)(PlayerData.Get.StatsData.Level + 1) % TitleData.Get.Economy.GoldChestLevel == 0)
+        if ((PlayerData.Get.StatsData.Level + 1) % TitleData.Get.Economy.GoldChestLevel == 0)
         {
             rarity = ChestRarity.Gold;
         }
