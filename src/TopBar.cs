@@ -60,8 +60,7 @@ public class TopBar : MonoBehaviour
         SkinsNotificationsText.text = count.ToString();
 
         // The badge is hidden when no skin is new and shows the count otherwise.
-        bool show = (count == 0) ? false : true;
-        SkinsNotifications.SetActive(show);
+        SkinsNotifications.SetActive(count > 0);
     }
 
     public void UpdateWeapons(bool refresh)
