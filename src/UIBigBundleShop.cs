@@ -25,83 +25,64 @@ public class UIBigBundleShop : MonoBehaviour
 	private bool mGuestOfferInit;
 
 	//----------------------------------------------------------------------
-// 当组件或游戏对象被启用时调用
 private void OnEnable()
 {
-    // 此处没有额外的逻辑处理
 }
 
 	//----------------------------------------------------------------------
 public void Init(ShopBundle bundle)
 {
-    // 将传入的bundle赋值给mBundle成员变量
     mBundle = bundle;
     
-    // 设置价格文本，将bundle.Price转换为字符串
     Price.text = bundle.Price.ToString();
     
-    // 遍历bundle.Content列表
     for (int i = 0; i < mBundle.Content.Count; ++i)
     {
-        // 根据内容的类型调用不同的显示方法
         switch (mBundle.Content[i].Type)
         {
         case BundleItemType.Skin:
-            // 如果是皮肤类型，调用DisplaySkin方法
             DisplaySkin(mBundle.Content[i], i);
             break;
         case BundleItemType.Chest:
-            // 如果是箱子类型，调用DisplayChest方法
             DisplayChest(mBundle.Content[i], i);
             break;
         case BundleItemType.Weapon:
-            // 如果是武器类型，调用DisplayWeapon方法
             DisplayWeapon(mBundle.Content[i], i);
             break;
         case BundleItemType.SoftCurrency:
-            // 如果是软货币类型，调用DisplaySoft方法
             DisplaySoft(mBundle.Content[i], i);
             break;
         }
     }
 
-    // 获取玩家数据中的BundleBought状态
     bool isBought = PlayerData.Get.MyUserData.BundleBought;
     
-    // 根据BundleBought状态设置按钮的可交互性
     Button.interactable = !isBought;
     
-    // 根据BundleBought状态设置Disabled游戏对象的激活状态
     Disabled.gameObject.SetActive(isBought);
 }
 
 	//----------------------------------------------------------------------
 public void PurchaseItem()
 {
-    // 检查当前玩家是否为Guest
     if (PlayerData.Get.IsGuest)
     {
         MenuManager.Get.ShowLoginPopup();
         return;
     }
     
-    // 检查玩家是否有足够的宝石
     if (PlayerData.Get.Currencies.Gems >= mBundle.Price)
     {
-        // 播放确认声音
         Sound.Get.Play(SoundNames.UI_CONFIRM);
 
-        // 记录分析事件
         AnalyticsEvents.Get.LogUIEvent("BuyBundle2", mBundle.Price.ToString());
 
-        // 显示购买确认弹窗
         NotificationManager.Get.ShopPopup.Show(mBundle.Price);
     }
 }
 	//----------------------------------------------------------------------
 public static ShopBundle GenerateShopBundle()
 {
-    // 获取随机的BigBundle配置
     BigBundleConfig config = TitleData.Get.BigBundleConfigs[Random.Range(0, TitleData.Get.BigBundleConfigs.Length)];
     // The config is copied so AddSkinToBundle can rewrite Fragments or Chest without touching the
     // shared entry in TitleData.
@@ -113,27 +94,23 @@ public static ShopBundle GenerateShopBundle()
     configTemp.Skin = config.Skin;
     configTemp.SoftCurrency = config.SoftCurrency;
 
-    // 创建ShopBundle对象
     ShopBundle bundle = new ShopBundle();
     bundle.Content = new List<BundleItem>();
     // The price is the config's HardCurrency, fixed before any substitution, so a bundle whose
     // skin was swapped for fragments or chests keeps the same gem cost.
     bundle.Price = configTemp.HardCurrency;
 
-    // 将皮肤、箱子、武器和软货币添加到bundle中
     AddSkinToBundle(ref configTemp, ref bundle);
     AddChestsToBundle(configTemp, ref bundle);
     // Weapons are added after chests, so display slot order follows this call order.
     AddWeaponsToBundle(configTemp, ref bundle);
     AddSoftToBundle(configTemp, ref bundle);
 
-    // 设置bundle的名称
     bundle.Name = configTemp.Name;
 
     return bundle;
 }
 	//----------------------------------------------------------------------
-// 该方法用于处理购买项的逻辑
 public void DoPurchase()
 {
     Disabled.gameObject.SetActive(true);
@@ -252,7 +229,6 @@ private static void AddChestsToBundle(BigBundleConfig config, ref ShopBundle bun
 {
     if (config.Chest > 0)
     {
-        // 添加宝箱
         BundleItem item = new BundleItem();
         item.Type = BundleItemType.Chest;
         // Random.Range with ints excludes the upper bound, so below 10 only index 1 or 2 is
@@ -287,16 +263,13 @@ private static void AddWeaponsToBundle(BigBundleConfig config, ref ShopBundle bu
 {
     if (config.Fragments > 0)
     {
-        // 创建奖励物品
         BundleItem item = new BundleItem();
         item.Type = BundleItemType.Weapon;
 
-        // 随机生成奖励的稀有度
         RewardRarity rarity = (RewardRarity)Random.Range(0, 3);
 
         item.Quantity = config.Fragments;
 
-        // 根据稀有度调整奖励数量
         if (rarity == RewardRarity.Common)
         {
             // Fragments count is scaled up for cheaper rarities: 1 fragment becomes 50 common or 5
@@ -308,7 +281,6 @@ private static void AddWeaponsToBundle(BigBundleConfig config, ref ShopBundle bu
             item.Quantity *= RARE_WEAPON_MULTIPLIER;
         }
 
-        // 获取符合稀有度的武器列表
         List<int> possibleWeapons = new List<int>();
         // Scanning starts at 1, so weapon 0 is never offered.
         for (int w = 1; w < WeaponsManager.Get.Weapons.Count; ++w)
@@ -327,7 +299,6 @@ private static void AddWeaponsToBundle(BigBundleConfig config, ref ShopBundle bu
             possibleWeapons.Add(w);
         }
 
-        // 随机选择一个武器作为奖励物品
         item.Index = possibleWeapons[Random.Range(0, possibleWeapons.Count)];
         bundle.Content.Add(item);
     }

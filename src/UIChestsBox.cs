@@ -29,17 +29,13 @@ public class UIChestsBox : MonoBehaviour
 	}
 
 	//----------------------------------------------------------------------
-// 当PlayerData发生更新时触发的事件处理函数
 private void PlayerData_ChestsUpdated()
 {
-    // 标记为已获取Chests
     mChestsReceived = true;
 
-    // 更新Chests数据
     UpdateChests();
 }
 	//----------------------------------------------------------------------
-// Update方法的声明
 private void Update()
 {
     if (PlayerData.Get.IsGuest)
@@ -69,10 +65,8 @@ private void Update()
     }
 }
 	//----------------------------------------------------------------------
-// 更新箱子的方法
 private void UpdateChests()
 {
-    // 清空箱子数量
     for (int c = 0; c < Chests.Length; ++c)
     {
         // Counts are rebuilt from scratch each time, since the loop below adds to them.
@@ -94,7 +88,6 @@ private void UpdateChests()
         mDailyChestReceived = false;
     }
 
-    // 根据玩家数据中的箱子信息更新箱子数量
     for (int i = 0; i < PlayerData.Get.Inventory.Chests.Count; ++i)
     {
         Chest chest = PlayerData.Get.Inventory.Chests[i];
@@ -109,7 +102,6 @@ private void UpdateChests()
         }
     }
 
-    // 更新箱子显示
     for (int o = 0; o < Chests.Length; ++o)
     {
         Chests[o].Refresh();

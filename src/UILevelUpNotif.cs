@@ -51,20 +51,16 @@ private void OnDisable()
 	//----------------------------------------------------------------------
 public void ClosePopup()
 {
-    // 判断当前时间与mOpenTime的差值是否大于AnimTime
     if (Time.timeSinceLevelLoad - mOpenTime > AnimTime)
     {
-        // 如果大于AnimTime，则将游戏对象设置为不可见
         gameObject.SetActive(false);
     }
 }
 	//----------------------------------------------------------------------
 public void GoToChest()
 {
-    // 调用MenuManager的方法
     MenuManager.Get.GoToChest();
 
-    // 隐藏游戏对象
     gameObject.SetActive(false);
 }
 	//----------------------------------------------------------------------

@@ -20,7 +20,6 @@ public class UILittleBundleShop : MonoBehaviour
     private DateTime mExpirationDate;
 
     //----------------------------------------------------------------------
-// 主要代码逻辑
 private void Update()
 {
     // After the promo expires, this offer hides itself and the video-gem entry is shown in its
@@ -39,7 +38,6 @@ private void Update()
     TimeLeft.text = (int)timeLeft.TotalDays + " days " + timeLeft.Hours.ToString("D2") + "h" + timeLeft.Minutes.ToString("D2") + " remaining";
 }
 	//----------------------------------------------------------------------
-// 初始化方法
 public void Init(StoreItemInfo bundle, Weapon weapon)
 {
     // Expiry comes from the shared promo data, not from the bundle passed in.
@@ -55,7 +53,6 @@ public void Init(StoreItemInfo bundle, Weapon weapon)
 }
 
 	//----------------------------------------------------------------------
-// PurchaseItem method
 public void PurchaseItem()
 {
     if (PlayerData.Get.IsGuest)

@@ -8,7 +8,6 @@ public class UILittleNotification : MonoBehaviour
     public Text Label;
 
 	//----------------------------------------------------------------------
-// 显示通知
 public void ShowNotification(int count)
 {
     // Zero hides the badge; negative counts still show their number.
@@ -36,10 +35,8 @@ public void ShowNotification(int count)
 }
 
 	//----------------------------------------------------------------------
-// DisableNotification方法的声明
 public void DisableNotification()
 {
-    // 禁用该游戏对象
     gameObject.SetActive(false);
 }
 }
